@@ -157,12 +157,12 @@ namespace Solletia.CrashAnalytics.Models
                 DeviceInfo = u_CrashAnalytics.DeviceInfo;
                 DeviceOS = u_CrashAnalytics.DeviceOS;
                 TelemetryDate = u_CrashAnalytics.TelemetryDate;
-                // DateTimeCreate and ValueGroupBy are not copied here and keep their defaults,
-                // DateTime.MinValue and null.
+                // DateTimeCreate is not copied here and keeps its default, DateTime.MinValue.
                 TelemetryType = u_CrashAnalytics.TelemetryType;
                 
                 ValueStr = u_CrashAnalytics.ValueStr;
                 ValueNum = u_CrashAnalytics.ValueNum;
+                ValueGroupBy = u_CrashAnalytics.ValueGroupBy;
 
                 Message = u_CrashAnalytics.Message;
                 MessageFull = u_CrashAnalytics.MessageFull;

@@ -152,9 +152,7 @@ namespace Solletia.ELMELIA.TelemetryClient.Features
                 tmp_result = await CrashAnalyticsLoadAPI(tmp_CrashAnalyticsLoadRequestAPIModel);
                 if (!tmp_result.result)
                 {
-                    // This message says "odosielaní" (sending) even though it is a load. Callers
-                    // that match on the text see the same wording for both operations.
-                    excResult.ExaException = Basic.Exceptions.ExaException.Get("Chyba pri odosielaní analytických údajov. '" + tmp_result.description + "'");
+                    excResult.ExaException = Basic.Exceptions.ExaException.Get("Chyba pri načítaní analytických údajov. '" + tmp_result.description + "'");
                     return excResult;
                 }
                 List<CrashAnalyticsModel> tmp_CrashAnalyticsModelList = new List<CrashAnalyticsModel>();

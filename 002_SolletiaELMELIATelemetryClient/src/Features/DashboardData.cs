@@ -253,17 +253,15 @@ public class DashboardData(ELMELIATelemetryAPIClient u_ELMELIATelemetryAPIClient
 
             if (!tmp_result.result)
             {
-                // This method reuses the devices error text, so a failed web service summary shows
-                // the same message as a failed device load.
                 excResult.ExaException = ExaException.Get(
-                    $"Chyba pri načítaní údajov zariadení. '{tmp_result.description}'");
+                    $"Chyba pri načítaní sumarizačných údajov webových služieb. '{tmp_result.description}'");
                 return excResult;
             }
 
             if (tmp_result.data == null)
             {
                 excResult.ExaException = ExaException.Get(
-                    $"Chyba pri načítaní údajov zariadení. '{tmp_result.description}'");
+                    $"Chyba pri načítaní sumarizačných údajov webových služieb. '{tmp_result.description}'");
                 return excResult;
             }
 
@@ -282,7 +280,7 @@ public class DashboardData(ELMELIATelemetryAPIClient u_ELMELIATelemetryAPIClient
                 }
                 catch (Exception ex)
                 {
-                    Console.WriteLine($"Chyba pri načítaní údajov zariadení. '{ex.Message}'");
+                    Console.WriteLine($"Chyba pri načítaní sumarizačných údajov webových služieb. '{ex.Message}'");
                 }
             }
 
@@ -292,7 +290,7 @@ public class DashboardData(ELMELIATelemetryAPIClient u_ELMELIATelemetryAPIClient
         {
             return new ResultModel<List<TelemetryItemsSumModel>>()
             {
-                ExaException = ExaException.Get($"Chyba pri načítaní údajov zariadení. '{ex.Message}'")
+                ExaException = ExaException.Get($"Chyba pri načítaní sumarizačných údajov webových služieb. '{ex.Message}'")
             };
         }
 
@@ -697,12 +695,10 @@ public class DashboardData(ELMELIATelemetryAPIClient u_ELMELIATelemetryAPIClient
         }
         catch (Exception ex)
         {
-            // The description prefix names DevicesDetailAPI even though this wrapper calls the web
-            // service summary endpoint, so a log line alone does not tell the two apart.
             return new ResultAPIModel<List<TelemetryItemsSumAPIModel>>()
             {
                 result = false,
-                description = $"DevicesDetailAPI error: {ex.Message}"
+                description = $"WebServicesSummaryAPI error: {ex.Message}"
             };
         } 
     }
@@ -719,12 +715,10 @@ public class DashboardData(ELMELIATelemetryAPIClient u_ELMELIATelemetryAPIClient
         }
         catch (Exception ex)
         {
-            // This one also uses the DevicesDetailAPI prefix, although the call goes to the
-            // versions endpoint.
             return new ResultAPIModel<List<TelemetryItemsSumAPIModel>>()
             {
                 result = false,
-                description = $"DevicesDetailAPI error: {ex.Message}"
+                description = $"VersionsAPI error: {ex.Message}"
             };
         }
     }

@@ -298,10 +298,6 @@ namespace Solletia.CrashAnalytics.Database.Controllers
                 {
                     rlc_Exception = ExaException.Get($"Chyba pri uložení analytických dát do databázy.");
                 }
-
-                // This line sets Result to true even when the insert count was not 1, so the error
-                // message above is kept but the result still reports success.
-                rlc_Exception.Result = true;
             }
             catch (Exception ex)
             {
@@ -346,9 +342,6 @@ namespace Solletia.CrashAnalytics.Database.Controllers
                 {
                     rlc_Exception = ExaException.Get($"Chyba pri vymazaní analytických dát do databázy.");
                 }
-
-                // As in InsertAnalyticsData, this makes Result true even when no row was deleted.
-                rlc_Exception.Result = true;
             }
             catch (Exception ex)
             {
