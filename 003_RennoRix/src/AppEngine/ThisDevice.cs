@@ -1,7 +1,7 @@
 using Xamarin.Forms;
 using Xamarin.Essentials;
 using System;
-using Solletia.CrashAnalytics.AppEngine.LogEngine;
+using static Solletia.CrashAnalytics.AppEngine.LogEngine;
 
 namespace RennoRix.AppEngine
 {

@@ -26,7 +26,7 @@ namespace RennoRix.Forms.CS.PanelNavigation
                 // stored one.
                 return new Command(() =>
                 {
-                    System.Diagnostics.Process.GetCurrentProcess().CloseMainWindow();
+                    Application.Current.Quit();
                 });
             }
         }

@@ -1,7 +1,5 @@
 using System;
-using RennoRix.Helpers.Basic;
 using RennoRix.QRCode.Forms.CS;
-using RennoRix.Resources.LANG;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using ZXing.Net.Mobile.Forms;

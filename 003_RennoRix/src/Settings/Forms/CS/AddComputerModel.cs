@@ -1,10 +1,8 @@
 using FluentValidation.Results;
-using RennoRix.Localized_Language;
 using RennoRix.Settings.ComputerValidation;
 using System;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using Syncfusion.XForms.ComboBox;
 using Xamarin.Forms;
 using RennoRix.SQLite_Database;
 using RennoRix.Forms.XAML.PanelNavigation;

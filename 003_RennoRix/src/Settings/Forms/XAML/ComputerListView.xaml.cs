@@ -1,4 +1,3 @@
-using RennoRix.Model.CS;
 using RennoRix.Settings.Forms.CS;
 using System;
 using Xamarin.Forms;
