@@ -63,14 +63,14 @@ namespace RennoRix.Host
                 });
 
             AndroidHost rlc_Host = Current = new AndroidHost();
-            rlc_Host.lc_Run(() =>
+            rlc_Host.RunOnMainThread(() =>
             {
                 App rlc_App = new App();
                 rlc_Host.lc_Navigation = (NavigationPage)rlc_App.MainPage;
                 rlc_Host.lc_Navigation.IsPlatformEnabled = true;
-                rlc_Host.lc_Navigation.Pushed += (u_Sender, u_Args) => rlc_Host.lc_Show();
-                rlc_Host.lc_Navigation.Popped += (u_Sender, u_Args) => rlc_Host.lc_Show();
-                rlc_Host.lc_Show();
+                rlc_Host.lc_Navigation.Pushed += (u_Sender, u_Args) => rlc_Host.Show();
+                rlc_Host.lc_Navigation.Popped += (u_Sender, u_Args) => rlc_Host.Show();
+                rlc_Host.Show();
             });
             return rlc_Host;
         }
@@ -81,29 +81,29 @@ namespace RennoRix.Host
         /// [button], [tap] a tappable view by its labels, [item Colour] a list item by its labels and
         /// their text colour.
         /// </summary>
-        public List<string> Lines() => lc_Lines().Select((u_Line, u_Index) => $"{u_Index + 1}. {u_Line.Text}").ToList();
+        public List<string> Lines() => GetLines().Select((u_Line, u_Index) => $"{u_Index + 1}. {u_Line.Text}").ToList();
 
         /// <summary>
         /// Taps line u_Number: a button clicks, a tappable view or list item fires its tap, a switch
         /// toggles. Returns once what the tap started has finished.
         /// </summary>
-        public void Tap(int u_Number) => lc_Run(lc_Line(u_Number).Tap ?? throw new InvalidOperationException($"Riadok {u_Number} sa nedá ťuknúť."));
+        public void Tap(int u_Number) => RunOnMainThread(GetLine(u_Number).Tap ?? throw new InvalidOperationException($"Riadok {u_Number} sa nedá ťuknúť."));
 
         public void Type(int u_Number, string u_Text)
         {
-            Entry rlc_Entry = lc_Line(u_Number).Entry ?? throw new InvalidOperationException($"Riadok {u_Number} nie je pole.");
-            lc_Run(() => rlc_Entry.Text = u_Text);
+            Entry rlc_Entry = GetLine(u_Number).Entry ?? throw new InvalidOperationException($"Riadok {u_Number} nie je pole.");
+            RunOnMainThread(() => rlc_Entry.Text = u_Text);
         }
 
         /// <summary>
         /// The hardware back button: the page handles it, else the navigation pops; on the first
         /// page the app closes.
         /// </summary>
-        public void Back() => lc_Run(() => Closed |= !lc_Navigation.SendBackButtonPressed());
+        public void Back() => RunOnMainThread(() => Closed |= !lc_Navigation.SendBackButtonPressed());
         #endregion
 
         #region Renderer
-        private void lc_Show()
+        private void Show()
         {
             if (Page == lc_Shown)
                 return;
@@ -117,25 +117,25 @@ namespace RennoRix.Host
         /// Runs u_Action on the host's main thread, then keeps running what it posted there until
         /// its async handlers have finished and no activity indicator on the page runs.
         /// </summary>
-        private void lc_Run(Action u_Action) =>
-            lc_MainThread.Run(u_Action, () => lc_All(Page).OfType<ActivityIndicator>().Any(rlc_Indicator => rlc_Indicator.IsVisible && rlc_Indicator.IsRunning));
+        private void RunOnMainThread(Action u_Action) =>
+            lc_MainThread.Run(u_Action, () => All(Page).OfType<ActivityIndicator>().Any(rlc_Indicator => rlc_Indicator.IsVisible && rlc_Indicator.IsRunning));
 
-        private Line lc_Line(int u_Number)
+        private Line GetLine(int u_Number)
         {
-            List<Line> rlc_Lines = lc_Lines();
+            List<Line> rlc_Lines = GetLines();
             if (u_Number < 1 || u_Number > rlc_Lines.Count)
                 throw new InvalidOperationException($"Riadok {u_Number} nie je na stránke.");
             return rlc_Lines[u_Number - 1];
         }
 
-        private List<Line> lc_Lines()
+        private List<Line> GetLines()
         {
             List<Line> rlc_Lines = new List<Line>();
-            lc_Walk(Page, rlc_Lines);
+            Walk(Page, rlc_Lines);
             return rlc_Lines;
         }
 
-        private static void lc_Walk(Element u_Element, List<Line> u_Lines)
+        private static void Walk(Element u_Element, List<Line> u_Lines)
         {
             if (u_Element is VisualElement rlc_Visual && !rlc_Visual.IsVisible)
                 return;
@@ -144,13 +144,13 @@ namespace RennoRix.Host
             {
                 case Label rlc_Label:
                     rlc_Tap ??= rlc_Label.FormattedText?.Spans.SelectMany(rlc_Span => rlc_Span.GestureRecognizers).OfType<TapGestureRecognizer>().FirstOrDefault();
-                    if (!string.IsNullOrEmpty(lc_Text(rlc_Label)))
-                        u_Lines.Add(new Line { Text = (rlc_Tap == null ? "" : "[tap] ") + lc_Text(rlc_Label), Tap = rlc_Tap == null ? null : () => rlc_Tap.SendTapped(rlc_Label) });
+                    if (!string.IsNullOrEmpty(TextOf(rlc_Label)))
+                        u_Lines.Add(new Line { Text = (rlc_Tap == null ? "" : "[tap] ") + TextOf(rlc_Label), Tap = rlc_Tap == null ? null : () => rlc_Tap.SendTapped(rlc_Label) });
                     return;
                 case View rlc_View when rlc_Tap != null:
-                    List<Label> rlc_Labels = lc_All(rlc_View).OfType<Label>().Where(rlc_Label => rlc_Label.IsVisible).ToList();
-                    string wrk_Kind = rlc_View.Parent is SfListView ? $"[item {lc_ColorName(rlc_Labels.FirstOrDefault()?.TextColor ?? Color.Default)}] " : "[tap] ";
-                    u_Lines.Add(new Line { Text = wrk_Kind + string.Join(" ", rlc_Labels.Select(lc_Text)), Tap = () => rlc_Tap.SendTapped(rlc_View) });
+                    List<Label> rlc_Labels = All(rlc_View).OfType<Label>().Where(rlc_Label => rlc_Label.IsVisible).ToList();
+                    string wrk_Kind = rlc_View.Parent is SfListView ? $"[item {ColorName(rlc_Labels.FirstOrDefault()?.TextColor ?? Color.Default)}] " : "[tap] ";
+                    u_Lines.Add(new Line { Text = wrk_Kind + string.Join(" ", rlc_Labels.Select(TextOf)), Tap = () => rlc_Tap.SendTapped(rlc_View) });
                     return;
                 case Button rlc_Button:
                     u_Lines.Add(new Line { Text = "[button] " + rlc_Button.Text, Tap = rlc_Button.SendClicked });
@@ -163,13 +163,13 @@ namespace RennoRix.Host
                     return;
             }
             foreach (Element rlc_Child in ((IElementController)u_Element).LogicalChildren)
-                lc_Walk(rlc_Child, u_Lines);
+                Walk(rlc_Child, u_Lines);
         }
 
         /// <summary>
         /// A label's text; a glyph of an icon font shows in braces.
         /// </summary>
-        private static string lc_Text(Label u_Label)
+        private static string TextOf(Label u_Label)
         {
             string wrk_Text = u_Label.FormattedText == null ? u_Label.Text : string.Concat(u_Label.FormattedText.Spans.Select(rlc_Span => rlc_Span.Text));
             return string.IsNullOrEmpty(u_Label.FontFamily) || string.IsNullOrEmpty(wrk_Text) ? wrk_Text : "{" + wrk_Text + "}";
@@ -178,11 +178,11 @@ namespace RennoRix.Host
         /// <summary>
         /// The name of a colour as Color's fields name it (White, Green, ...), else its hex value.
         /// </summary>
-        private static string lc_ColorName(Color u_Color) =>
+        private static string ColorName(Color u_Color) =>
             typeof(Color).GetFields(BindingFlags.Public | BindingFlags.Static).FirstOrDefault(rlc_Field => rlc_Field.FieldType == typeof(Color) && (Color)rlc_Field.GetValue(null) == u_Color)?.Name ?? u_Color.ToHex();
 
-        private static IEnumerable<Element> lc_All(Element u_Element) =>
-            new[] { u_Element }.Concat(((IElementController)u_Element).LogicalChildren.SelectMany(lc_All));
+        private static IEnumerable<Element> All(Element u_Element) =>
+            new[] { u_Element }.Concat(((IElementController)u_Element).LogicalChildren.SelectMany(All));
 
         private class Line
         {

@@ -24,10 +24,10 @@ namespace Syncfusion.ListView.XForms
     public class SfListView : StackLayout
     {
         public static readonly BindableProperty ItemsSourceProperty = BindableProperty.Create(nameof(ItemsSource), typeof(IEnumerable), typeof(SfListView),
-            propertyChanged: (u_Bindable, u_Old, u_New) => ((SfListView)u_Bindable).lc_ItemsSourceChanged(u_Old as INotifyCollectionChanged, u_New as INotifyCollectionChanged));
+            propertyChanged: (u_Bindable, u_Old, u_New) => ((SfListView)u_Bindable).OnItemsSourceChanged(u_Old as INotifyCollectionChanged, u_New as INotifyCollectionChanged));
 
         public static readonly BindableProperty ItemTemplateProperty = BindableProperty.Create(nameof(ItemTemplate), typeof(DataTemplate), typeof(SfListView),
-            propertyChanged: (u_Bindable, u_Old, u_New) => ((SfListView)u_Bindable).lc_Build());
+            propertyChanged: (u_Bindable, u_Old, u_New) => ((SfListView)u_Bindable).Build());
 
         public static readonly BindableProperty SelectedItemProperty = BindableProperty.Create(nameof(SelectedItem), typeof(object), typeof(SfListView), null, BindingMode.TwoWay);
 
@@ -60,18 +60,18 @@ namespace Syncfusion.ListView.XForms
         /// </summary>
         public Thickness ItemSpacing { get; set; }
 
-        private void lc_ItemsSourceChanged(INotifyCollectionChanged u_Old, INotifyCollectionChanged u_New)
+        private void OnItemsSourceChanged(INotifyCollectionChanged u_Old, INotifyCollectionChanged u_New)
         {
             if (u_Old != null)
-                u_Old.CollectionChanged -= lc_CollectionChanged;
+                u_Old.CollectionChanged -= OnCollectionChanged;
             if (u_New != null)
-                u_New.CollectionChanged += lc_CollectionChanged;
-            lc_Build();
+                u_New.CollectionChanged += OnCollectionChanged;
+            Build();
         }
 
-        private void lc_CollectionChanged(object u_Sender, NotifyCollectionChangedEventArgs u_Args) => lc_Build();
+        private void OnCollectionChanged(object u_Sender, NotifyCollectionChangedEventArgs u_Args) => Build();
 
-        private void lc_Build()
+        private void Build()
         {
             Children.Clear();
             if (ItemsSource == null || ItemTemplate == null)
@@ -83,12 +83,12 @@ namespace Syncfusion.ListView.XForms
                 View rlc_View = rlc_Content is ViewCell rlc_Cell ? rlc_Cell.View : (View)rlc_Content;
                 rlc_View.BindingContext = rlc_Item;
                 rlc_View.Margin = ItemSpacing;
-                rlc_View.GestureRecognizers.Add(new TapGestureRecognizer { Command = new Command(() => lc_Tap(rlc_Item)) });
+                rlc_View.GestureRecognizers.Add(new TapGestureRecognizer { Command = new Command(() => Select(rlc_Item)) });
                 Children.Add(rlc_View);
             }
         }
 
-        private void lc_Tap(object u_Item)
+        private void Select(object u_Item)
         {
             if (SelectionMode != SelectionMode.None)
                 SelectedItem = u_Item;

@@ -13,25 +13,25 @@ namespace Xamarin.Essentials
 
         private static string lc_FilePath => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "xamarin.essentials.preferences.json");
 
-        public static string Get(string u_Key, string u_DefaultValue) => lc_Read().TryGetValue(u_Key, out string rlc_Value) ? rlc_Value : u_DefaultValue;
+        public static string Get(string u_Key, string u_DefaultValue) => Read().TryGetValue(u_Key, out string rlc_Value) ? rlc_Value : u_DefaultValue;
 
-        public static bool Get(string u_Key, bool u_DefaultValue) => lc_Read().TryGetValue(u_Key, out string rlc_Value) ? bool.Parse(rlc_Value) : u_DefaultValue;
+        public static bool Get(string u_Key, bool u_DefaultValue) => Read().TryGetValue(u_Key, out string rlc_Value) ? bool.Parse(rlc_Value) : u_DefaultValue;
 
-        public static void Set(string u_Key, string u_Value) => lc_Write(u_Key, u_Value);
+        public static void Set(string u_Key, string u_Value) => Write(u_Key, u_Value);
 
-        public static void Set(string u_Key, bool u_Value) => lc_Write(u_Key, u_Value.ToString());
+        public static void Set(string u_Key, bool u_Value) => Write(u_Key, u_Value.ToString());
 
-        private static Dictionary<string, string> lc_Read()
+        private static Dictionary<string, string> Read()
         {
             lock (lc_Lock)
                 return File.Exists(lc_FilePath) ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(lc_FilePath)) : new Dictionary<string, string>();
         }
 
-        private static void lc_Write(string u_Key, string u_Value)
+        private static void Write(string u_Key, string u_Value)
         {
             lock (lc_Lock)
             {
-                Dictionary<string, string> rlc_Values = lc_Read();
+                Dictionary<string, string> rlc_Values = Read();
                 rlc_Values[u_Key] = u_Value;
                 File.WriteAllText(lc_FilePath, JsonSerializer.Serialize(rlc_Values));
             }

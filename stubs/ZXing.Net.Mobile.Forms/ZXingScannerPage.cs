@@ -22,7 +22,7 @@ namespace ZXing.Net.Mobile.Forms
 
         public ZXingScannerPage()
         {
-            Content = new StackLayout { Children = { CodeEntry, new Button { Text = "Zosnímať", Command = new Command(lc_Scan) } } };
+            Content = new StackLayout { Children = { CodeEntry, new Button { Text = "Zosnímať", Command = new Command(Scan) } } };
         }
 
         protected override void OnAppearing()
@@ -37,7 +37,7 @@ namespace ZXing.Net.Mobile.Forms
             base.OnDisappearing();
         }
 
-        private void lc_Scan()
+        private void Scan()
         {
             if (!IsScanning || string.IsNullOrEmpty(CodeEntry.Text))
                 return;
