@@ -3,6 +3,8 @@
 // Sign-in is not rebuilt: a Bearer token is taken as it is.
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
+using Solletia.ELMELIA.TelemetryClient.APIModels.Company;
+using Solletia.ELMELIA.TelemetryClient.APIModels.CrashAnalytics;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -20,7 +22,7 @@ namespace ELMELIATelemetryServer
         public static WebApplication Build(string[] args)
         {
             WebApplication app = WebApplication.CreateBuilder(args).Build();
-            List<CrashRecord> lc_Records = new();
+            List<CrashAnalyticsAPIModel> lc_Records = new();
 
             // Computes under the store's lock; the computation must materialize its lists.
             IResult Answer(Func<object> u_Compute)
@@ -30,14 +32,14 @@ namespace ELMELIATelemetryServer
 
             app.MapPost("v1/crashAnalyticsData/crashAnalyticsSend", async (HttpRequest u_Request) =>
             {
-                SendRequest rlc_Request = await Read<SendRequest>(u_Request);
+                CrashAnalyticsSendRequestAPIModel rlc_Request = await Read<CrashAnalyticsSendRequestAPIModel>(u_Request);
                 if (rlc_Request?.CrashAnalytics == null) return Fail("Záznam analytických dát chýba.");
                 return Answer(() => { lc_Records.Add(rlc_Request.CrashAnalytics); return lc_Records.Count.ToString(); });
             });
 
             app.MapPost("v1/crashAnalyticsData/crashAnalyticsLoad", async (HttpRequest u_Request) =>
             {
-                LoadRequest f = await Read<LoadRequest>(u_Request);
+                CrashAnalyticsLoadRequestAPIModel f = await Read<CrashAnalyticsLoadRequestAPIModel>(u_Request);
                 if (f == null) return Fail("Filter záznamov chýba.");
                 return Answer(() => lc_Records.Where(r =>
                     Matches(f.CompanyDBGUID, r.CompanyDBGUID) && Matches(f.IdentificationNumber, r.IdentificationNumber) &&
@@ -47,11 +49,11 @@ namespace ELMELIATelemetryServer
 
             app.MapPost("v1/telemetryData/findCompany", async (HttpRequest u_Request) =>
             {
-                FindRequest f = await Read<FindRequest>(u_Request);
+                FindCompanyRequestAPIModel f = await Read<FindCompanyRequestAPIModel>(u_Request);
                 if (f == null) return Fail("Kritériá hľadania chýbajú.");
                 return Answer(() => lc_Records.Where(r => Company(r) != null).GroupBy(r => Company(r).Value).Select(g =>
                 {
-                    CrashRecord wrk_Last = g.OrderBy(r => r.TelemetryDate).Last();
+                    CrashAnalyticsAPIModel wrk_Last = g.OrderBy(r => r.TelemetryDate).Last();
                     return new
                     {
                         MinDate = g.Min(r => r.TelemetryDate), LastDate = wrk_Last.TelemetryDate, SendCount = g.Count(),
@@ -63,7 +65,7 @@ namespace ELMELIATelemetryServer
 
             app.MapPost("v1/telemetryData/companyDetail", async (HttpRequest u_Request) =>
             {
-                DetailRequest f = await Read<DetailRequest>(u_Request);
+                CompanyDetailRequestAPIModel f = await Read<CompanyDetailRequestAPIModel>(u_Request);
                 if (f == null) return Fail("Identifikátor firmy chýba.");
                 return Answer(() => new
                 {
@@ -78,7 +80,7 @@ namespace ELMELIATelemetryServer
             // For each of the last DaysCount days, the companies whose records match u_OnDay.
             async Task<IResult> ByDays(HttpRequest u_Request, Func<DateTime, DateTime, bool> u_OnDay)
             {
-                DaysRequest f = await Read<DaysRequest>(u_Request);
+                CompanyCountByDaysRequestAPIModel f = await Read<CompanyCountByDaysRequestAPIModel>(u_Request);
                 if (f == null || f.DaysCount < 1) return Fail("Počet dní musí byť aspoň 1.");
                 return Answer(() => Enumerable.Range(1 - f.DaysCount, f.DaysCount).Select(i => DateTime.Today.AddDays(i)).Select(d => new
                 {
@@ -99,7 +101,7 @@ namespace ELMELIATelemetryServer
                 }).ToList()));
 
             // Records counted per the key's text.
-            object Sum(Func<CrashRecord, string> u_Key) => lc_Records.GroupBy(r => u_Key(r) ?? "")
+            object Sum(Func<CrashAnalyticsAPIModel, string> u_Key) => lc_Records.GroupBy(r => u_Key(r) ?? "")
                 .Select(g => new { ValueGroupBy = g.Key, ValueStr = g.Key, Summary = g.Count() }).ToList();
             app.MapGet("v1/telemetryData/devicesDetail", () => Answer(() => Sum(r => r.DeviceOS)));
             app.MapGet("v1/telemetryData/webServiceSummary", () => Answer(() => Sum(r => r.APIVersion)));
@@ -127,47 +129,6 @@ namespace ELMELIATelemetryServer
         /// <summary>
         /// The company of a record: its CompanyDBGUID, when that is a GUID.
         /// </summary>
-        private static Guid? Company(CrashRecord u_Record) => Guid.TryParse(u_Record.CompanyDBGUID, out Guid wrk_Guid) ? wrk_Guid : null;
+        private static Guid? Company(CrashAnalyticsAPIModel u_Record) => Guid.TryParse(u_Record.CompanyDBGUID, out Guid wrk_Guid) ? wrk_Guid : null;
     }
-
-    public class CrashRecord
-    {
-        public string CompanyDBGUID { get; set; }
-        public string IdentificationNumber { get; set; }
-        public string Name { get; set; }
-        public string City { get; set; }
-        public string BranchName { get; set; }
-        public string AppName { get; set; }
-        public string Version { get; set; }
-        public string APIVersion { get; set; }
-        public string DeviceID { get; set; }
-        public string DeviceInfo { get; set; }
-        public string DeviceOS { get; set; }
-        public DateTime TelemetryDate { get; set; }
-        public int TelemetryType { get; set; }
-        public string ValueStr { get; set; }
-        public decimal ValueNum { get; set; }
-        public string Message { get; set; }
-        public string MessageFull { get; set; }
-        public byte[] ByteData { get; set; }
-    }
-
-    public class SendRequest { public CrashRecord CrashAnalytics { get; set; } }
-
-    public class LoadRequest
-    {
-        public string CompanyDBGUID { get; set; }
-        public DateTime DateTime { get; set; }
-        public string IdentificationNumber { get; set; }
-        public string Name { get; set; }
-        public string AppName { get; set; }
-        public string DeviceId { get; set; }
-        public string Message { get; set; }
-    }
-
-    public class FindRequest { public int IdentificationNumber { get; set; } public string Name { get; set; } }
-
-    public class DetailRequest { public Guid CompanyDBGUID { get; set; } }
-
-    public class DaysRequest { public int DaysCount { get; set; } }
 }
