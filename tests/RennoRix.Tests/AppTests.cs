@@ -86,6 +86,25 @@ namespace RennoRix.Tests
             Assert.Empty(Host.Alerts);
         }
 
+        [Fact]
+        public void AddComputer_WithAComputerSaved_OpensTheListThroughComputerSettings()
+        {
+            Start();
+            Tap("[tap] Vyberte počítač");
+            Tap("[tap] +");
+            Assert.False(Shows("Zoznam počítačov"));
+            Host.Back();
+            AddComputer("PC1", "127.0.0.1", "9100");
+
+            Tap("[tap] +");
+            Tap("Zoznam počítačov");
+
+            Assert.Equal("ComputerSettings", PageName);
+            Tap("[button] Zoznam počítačov");
+            Assert.Equal("ComputerListView", PageName);
+            Assert.True(Shows("PC1"));
+        }
+
         [Theory]
         [InlineData("", "127.0.0.1", "9100", "Zadajte pomenovanie počítača.")]
         [InlineData("PC", "1.2.300", "0", "Zadajte platnú IP adresu.")]
