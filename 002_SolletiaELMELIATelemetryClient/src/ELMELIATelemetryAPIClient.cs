@@ -132,9 +132,14 @@ namespace Solletia.ELMELIA.TelemetryClient
             catch (HttpRequestException HTTPREx)
             {
                 string m_ErrMsg;
-                // The WebException status is read from the inner exception; when there is none,
-                // UnknownError gives the default message.
-                WebExceptionStatus m_WebExceptionStatus = (HTTPREx.InnerException as WebException)?.Status ?? WebExceptionStatus.UnknownError;
+                // The WebException status is read from the inner exception; without one, it comes
+                // from the request's error, and any other error gives the default message.
+                WebExceptionStatus m_WebExceptionStatus = (HTTPREx.InnerException as WebException)?.Status ?? HTTPREx.HttpRequestError switch
+                {
+                    HttpRequestError.ConnectionError => WebExceptionStatus.ConnectFailure,
+                    HttpRequestError.NameResolutionError => WebExceptionStatus.NameResolutionFailure,
+                    _ => WebExceptionStatus.UnknownError
+                };
                 switch (m_WebExceptionStatus)
                 {
                     case WebExceptionStatus.ConnectFailure:

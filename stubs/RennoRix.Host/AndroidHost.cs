@@ -38,7 +38,7 @@ namespace RennoRix.Host
         public List<string> Alerts { get; } = new List<string>();
 
         /// <summary>
-        /// True once the app has closed (back on its first page, or Application.Quit).
+        /// True once the app has closed (back on its first page).
         /// </summary>
         public bool Closed { get; internal set; }
 

@@ -55,7 +55,10 @@ namespace RennoRix.Host
             while (u_Callback());
         });
 
-        public void QuitApplication() => AndroidHost.Current.Closed = true;
+        /// <summary>
+        /// As on Android, where Application.Quit has no effect: only a warning is written.
+        /// </summary>
+        public void QuitApplication() => Console.WriteLine("Platform doesn't implement QuitApp");
 
         public SizeRequest GetNativeSize(VisualElement u_View, double u_WidthConstraint, double u_HeightConstraint) => new SizeRequest(Size.Zero);
 

@@ -4,6 +4,7 @@ using Solletia.CrashAnalytics.AppEngine;
 using Solletia.CrashAnalytics.Models;
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -184,11 +185,17 @@ namespace RennoRix.Tests
         public void Settings_Exit_ClosesTheApp()
         {
             Start();
+            int wrk_Settings = Line("[tap] {s}");
             Tap("[tap] {s}");
+            // The app ends its own process, so the tap is made in a host of its own.
+            Process rlc_Process = Process.Start(new ProcessStartInfo("dotnet") { ArgumentList = { Path.Combine(AppContext.BaseDirectory, "RennoRix.Host.dll") }, RedirectStandardInput = true, RedirectStandardOutput = true, Environment = { ["XDG_DATA_HOME"] = Folder } });
+            rlc_Process.StandardInput.WriteLine($"tap {wrk_Settings}");
+            rlc_Process.StandardInput.WriteLine($"tap {Line("Ukončiť aplikáciu")}");
 
-            Tap("Ukončiť aplikáciu");
-
-            Assert.True(Host.Closed);
+            bool wrk_Exited = rlc_Process.WaitForExit(20000);
+            if (!wrk_Exited)
+                rlc_Process.Kill();
+            Assert.True(wrk_Exited);
         }
 
         [Fact]

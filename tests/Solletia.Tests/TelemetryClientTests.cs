@@ -183,17 +183,17 @@ namespace Solletia.Tests
 
             Assert.Equal((false, "Not Found"), (rlc_Unknown.result, rlc_Unknown.description));
             Assert.False(rlc_NoService.ExaException.Result);
-            Assert.Contains("Požiadavku sa nepodarilo odoslať.", rlc_NoService.ExaException.Message);
+            Assert.Contains("Spojenie sa nepodarilo vytvoriť.", rlc_NoService.ExaException.Message);
         }
 
         [Fact]
-        public async Task NoRecordsOrNoMatch_ZeroCountFailsAndEmptySearchSucceeds()
+        public async Task NoRecordsOrNoMatch_ZeroCountAndEmptySearchSucceed()
         {
             ResultModel<int> rlc_Count = await lc_Client.API.DashboardData.CompanyCount();
             await Seed();
             ResultModel<List<CompanyModel>> rlc_Find = await lc_Client.API.DashboardData.FindCompany(new FindCompanyRequestModel { Name = "Gama" });
 
-            Assert.False(rlc_Count.ExaException.Result);
+            Assert.Equal((true, 0), (rlc_Count.ExaException.Result, rlc_Count.data));
             Assert.True(rlc_Find.ExaException.Result);
             Assert.Empty(rlc_Find.data);
         }

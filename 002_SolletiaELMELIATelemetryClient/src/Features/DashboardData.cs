@@ -370,10 +370,9 @@ public class DashboardData(ELMELIATelemetryAPIClient u_ELMELIATelemetryAPIClient
                 return excResult;
             }
 
-            // A reply with result true but a count of zero is still treated as a failure, so
-            // callers never see a successful zero. If zero companies is a valid state, this check
-            // has to go.
-            if (tmp_result.data == 0)
+            // A reply with result true but a negative count is still treated as a failure; zero
+            // companies is a valid count.
+            if (tmp_result.data < 0)
             {
                 excResult.ExaException = ExaException.Get(
                     $"Chyba pri načítaní počtu firiem. '{tmp_result.description}'");
@@ -592,10 +591,10 @@ public class DashboardData(ELMELIATelemetryAPIClient u_ELMELIATelemetryAPIClient
                 return excResult;
             }
 
-            // As in CompanyCount, a count of zero is reported as an error, not as data, and the
+            // As in CompanyCount, a negative count is reported as an error, not as data, and the
             // server's description is reused as the message even though the server reported
             // success.
-            if (tmp_result.data == 0)
+            if (tmp_result.data < 0)
             {
                 excResult.ExaException = ExaException.Get(
                     $"Chyba pri načítaní počtu počítačov. '{tmp_result.description}'");

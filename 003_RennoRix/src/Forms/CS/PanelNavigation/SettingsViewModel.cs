@@ -26,7 +26,7 @@ namespace RennoRix.Forms.CS.PanelNavigation
                 // stored one.
                 return new Command(() =>
                 {
-                    Application.Current.Quit();
+                    System.Diagnostics.Process.GetCurrentProcess().Kill();
                 });
             }
         }

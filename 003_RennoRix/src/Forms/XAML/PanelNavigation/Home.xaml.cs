@@ -26,13 +26,14 @@ namespace RennoRix.Forms.XAML.PanelNavigation
             try
             {
                 // Runs on every appearance, including a return from another page, so the list
-                // shows current codes. A failure is only logged and the page stays open.
+                // shows current codes. A failure is logged and shown, and the page stays open.
                 _VM.LoadData();
 
             }
             catch (Exception e)
             {
                 System.Console.WriteLine(e.Message);
+                _ = DisplayAlert("Zoznam kódov", $"Zoznam sa nepodarilo načítať. {e.Message}", "Ok");
             }
 		}
 

@@ -30,6 +30,7 @@ namespace RennoRix.Settings.Forms.XAML
             catch (Exception x)
             {
                 Console.WriteLine(x.Message);
+                _ = DisplayAlert("Zoznam počítačov", $"Zoznam sa nepodarilo načítať. {x.Message}", "Ok");
             }
         }
 
