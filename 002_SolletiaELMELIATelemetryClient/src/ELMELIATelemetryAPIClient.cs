@@ -4,7 +4,6 @@ using Microsoft.Extensions.Http;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
-using System.Diagnostics;
 using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
@@ -59,9 +58,9 @@ namespace Solletia.ELMELIA.TelemetryClient
                 // constructors.
                 prp_API = new API(this);
             }
-            catch (Exception IPlusOutPlusLostPlusFound)
+            catch (Exception ex)
             {
-                throw new Exception("ELMELIATelemetryAPIClient error: " + IPlusOutPlusLostPlusFound.Message);
+                throw new Exception("ELMELIATelemetryAPIClient error: " + ex.Message);
             }
         }
 
@@ -84,10 +83,7 @@ namespace Solletia.ELMELIA.TelemetryClient
             ExaException myEx = ExaException.GetDefault();
             HttpResponseMessage? m_Response = null;
             JObject m_ResponseJson = null;
-            string m_RequestContentStr;
             string m_ResponseContentStr;
-            Stopwatch m_StopWatch = new();
-            m_StopWatch.Start();
             try
             {
                 // ResponseHeadersRead lets status checks happen before the body is buffered; the
@@ -95,12 +91,12 @@ namespace Solletia.ELMELIA.TelemetryClient
                 m_Response = await lc_HttpClient.SendAsync(u_Request, HttpCompletionOption.ResponseHeadersRead);
                 if (!m_Response.IsSuccessStatusCode)
                 {
-                    string m_ReasonPharse = m_Response.ReasonPhrase;
+                    string m_ReasonPhrase = m_Response.ReasonPhrase;
                     // An empty reason phrase falls back to the status code, e.g. "Result code
                     // NotFound".
-                    if (string.IsNullOrWhiteSpace(m_ReasonPharse))
-                        m_ReasonPharse = $"Result code {m_Response.StatusCode}";
-                    myEx = ExaException.Get(m_ReasonPharse);
+                    if (string.IsNullOrWhiteSpace(m_ReasonPhrase))
+                        m_ReasonPhrase = $"Result code {m_Response.StatusCode}";
+                    myEx = ExaException.Get(m_ReasonPhrase);
                     return new(myEx, null);
                 }
 
@@ -118,12 +114,10 @@ namespace Solletia.ELMELIA.TelemetryClient
                             // JObject.Parse throws on a top-level array or invalid JSON; the
                             // general catch turns that into an error result.
                             m_ResponseJson = JObject.Parse(m_ResponseContentStr);
-                            m_RequestContentStr = m_ResponseJson.ToString();
 
                             myEx.Result = true;
                         }
                     }
-                    else { }
                 }
 
                 // Result is true for any success status, even when no JSON was parsed.
@@ -203,11 +197,9 @@ namespace Solletia.ELMELIA.TelemetryClient
 
                 return u_Result;
             }
-            catch (System.Exception Exception)
+            catch (System.Exception ex)
             {
-                string string82 = "Error: " + u_Desc + ". " + Exception.Message;
-
-                ExaException myEx = ExaException.Get(string82);
+                ExaException myEx = ExaException.Get("Error: " + u_Desc + ". " + ex.Message);
                 ResultAPIModel<T> u_Result = new ResultAPIModel<T>();
                 u_Result.FromExaException(myEx);
 
@@ -254,11 +246,9 @@ namespace Solletia.ELMELIA.TelemetryClient
 
                 return u_Result;
             }
-            catch (System.Exception Exception)
+            catch (System.Exception ex)
             {
-                string string82 = "Error: " + u_Desc + ". " + Exception.Message;
-
-                ExaException myEx = ExaException.Get(string82);
+                ExaException myEx = ExaException.Get("Error: " + u_Desc + ". " + ex.Message);
                 ResultAPIModel<T> u_Result = new ResultAPIModel<T>();
                 u_Result.FromExaException(myEx);
 
@@ -276,18 +266,18 @@ namespace Solletia.ELMELIA.TelemetryClient
         {
             try
             {
-                HttpRequestMessage u_Request2 = new(HttpMethod.Delete, u_ApiPath);
+                HttpRequestMessage u_ReqMsg = new(HttpMethod.Delete, u_ApiPath);
                 ExaException myEx = ExaException.GetDefault();
 
                 if (!string.IsNullOrEmpty(u_BearerToken))
                 {
-                    u_Request2.Headers.Authorization = new AuthenticationHeaderValue("Bearer", u_BearerToken);
+                    u_ReqMsg.Headers.Authorization = new AuthenticationHeaderValue("Bearer", u_BearerToken);
                 }
 
                 string requestContentStr = JsonConvert.SerializeObject(u_Request, JsonSerializerSetting);
 
-                u_Request2.Content = new StringContent(requestContentStr, Encoding.UTF8, "application/json");
-                var result = await RequestAsync(u_Desc, u_Request2);
+                u_ReqMsg.Content = new StringContent(requestContentStr, Encoding.UTF8, "application/json");
+                var result = await RequestAsync(u_Desc, u_ReqMsg);
 
                 ResultAPIModel<T> u_Result;
                 if (result.lr_JSON != null)
@@ -304,11 +294,9 @@ namespace Solletia.ELMELIA.TelemetryClient
 
                 return u_Result;
             }
-            catch (System.Exception Exception)
+            catch (System.Exception ex)
             {
-                string string82 = "Error: " + u_Desc + ". " + Exception.Message;
-
-                ExaException myEx = ExaException.Get(string82);
+                ExaException myEx = ExaException.Get("Error: " + u_Desc + ". " + ex.Message);
                 ResultAPIModel<T> u_Result = new ResultAPIModel<T>();
                 u_Result.FromExaException(myEx);
 
