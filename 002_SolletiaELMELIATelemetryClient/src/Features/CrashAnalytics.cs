@@ -98,10 +98,8 @@ namespace Solletia.ELMELIA.TelemetryClient.Features
                 tmp_CrashAnalyticsSendRequestAPIModel.CrashAnalytics.Message = u_CrashAnalyticsSendRequestModel.CrashAnalytics.Message;
                 tmp_CrashAnalyticsSendRequestAPIModel.CrashAnalytics.MessageFull = u_CrashAnalyticsSendRequestModel.CrashAnalytics.MessageFull;
 
-                ResultAPIModel<string> tmp_result = new ResultAPIModel<string>();
-                // The placeholder result created above is replaced by whatever the API wrapper
-                // returns. That wrapper returns result = false on exceptions instead of throwing.
-                tmp_result = await CrashAnalyticsSendAPI(tmp_CrashAnalyticsSendRequestAPIModel);
+                // The API wrapper returns result = false on exceptions instead of throwing.
+                ResultAPIModel<string> tmp_result = await CrashAnalyticsSendAPI(tmp_CrashAnalyticsSendRequestAPIModel);
                 if (!tmp_result.result)
                 {
                     // The server's description is quoted inside the Slovak message so the caller
@@ -147,9 +145,7 @@ namespace Solletia.ELMELIA.TelemetryClient.Features
                     DeviceId = u_CrashAnalyticsLoadRequestModel.DeviceId,
                     Message = u_CrashAnalyticsLoadRequestModel.Message
                 };
-                ResultAPIModel<List<CrashAnalyticsAPIModel>> tmp_result =
-                    new ResultAPIModel<List<CrashAnalyticsAPIModel>>();
-                tmp_result = await CrashAnalyticsLoadAPI(tmp_CrashAnalyticsLoadRequestAPIModel);
+                ResultAPIModel<List<CrashAnalyticsAPIModel>> tmp_result = await CrashAnalyticsLoadAPI(tmp_CrashAnalyticsLoadRequestAPIModel);
                 if (!tmp_result.result)
                 {
                     excResult.ExaException = Basic.Exceptions.ExaException.Get("Chyba pri načítaní analytických údajov. '" + tmp_result.description + "'");
@@ -208,9 +204,8 @@ namespace Solletia.ELMELIA.TelemetryClient.Features
                 // The first argument is a human-readable label for the operation. The current
                 // JWTToken is read at the moment of each call, so a token refreshed on the client
                 // takes effect without rebuilding this feature.
-                ResultAPIModel<string> requestPost = await _TelemetryClient.PostAsync<string>("Odoslanie údajov analytických dát.", CONST_CRASHANALYTICSSEND,
+                return await _TelemetryClient.PostAsync<string>("Odoslanie údajov analytických dát.", CONST_CRASHANALYTICSSEND,
                     u_CrashAnalyticsSendRequestAPIModel, _TelemetryClient.JWTToken);
-                return requestPost;
             }
             catch (Exception ex)
             {
@@ -230,9 +225,8 @@ namespace Solletia.ELMELIA.TelemetryClient.Features
             {
                 // The response body is deserialized directly into a list of API models by the
                 // client's generic PostAsync.
-                ResultAPIModel<List<CrashAnalyticsAPIModel>> requestPost = await _TelemetryClient.PostAsync<List<CrashAnalyticsAPIModel>>("Načítanie analytických dát.",
+                return await _TelemetryClient.PostAsync<List<CrashAnalyticsAPIModel>>("Načítanie analytických dát.",
                     CONST_CRASHANALYTICSLOAD, u_CrashAnalyticsLoadRequestAPIModel, _TelemetryClient.JWTToken);
-                return requestPost;
             }
             catch (Exception ex)
             {

@@ -49,13 +49,9 @@ public class DashboardData(ELMELIATelemetryAPIClient u_ELMELIATelemetryAPIClient
                 Name = u_FindCompanyRequestModel.Name
             };
 
-            // The new() value is overwritten straight away by the awaited call; only the awaited
-            // reply is ever read.
-            ResultAPIModel<List<CompanyAPIModel>> tmp_result = new();
-            
             // FindCompanyAPI catches its own exceptions and returns result false, so transport
             // errors reach the check below as a description rather than as an exception.
-            tmp_result = await FindCompanyAPI(tmp_FindCompanyRequestAPIModel);
+            ResultAPIModel<List<CompanyAPIModel>> tmp_result = await FindCompanyAPI(tmp_FindCompanyRequestAPIModel);
 
             if (!tmp_result.result)
             {
@@ -123,9 +119,7 @@ public class DashboardData(ELMELIATelemetryAPIClient u_ELMELIATelemetryAPIClient
                 CompanyDBGUID = u_CompanyDetailRequest.CompanyDBGUID
             };
 
-            ResultAPIModel<CompanyDetailAPIModel> tmp_result = new();
-
-            tmp_result = await CompanyDetailAPI(tmp_CompanyDetailRequestAPI);
+            ResultAPIModel<CompanyDetailAPIModel> tmp_result = await CompanyDetailAPI(tmp_CompanyDetailRequestAPI);
 
             if (!tmp_result.result)
             {
@@ -189,9 +183,7 @@ public class DashboardData(ELMELIATelemetryAPIClient u_ELMELIATelemetryAPIClient
 
         try
         {
-            ResultAPIModel<List<TelemetryItemsSumAPIModel>> tmp_result = new();
-
-            tmp_result = await DevicesDetailAPI();
+            ResultAPIModel<List<TelemetryItemsSumAPIModel>> tmp_result = await DevicesDetailAPI();
 
             if (!tmp_result.result)
             {
@@ -247,9 +239,7 @@ public class DashboardData(ELMELIATelemetryAPIClient u_ELMELIATelemetryAPIClient
 
         try
         {
-            ResultAPIModel<List<TelemetryItemsSumAPIModel>> tmp_result = new();
-
-            tmp_result = await WebServicesSummaryAPI();
+            ResultAPIModel<List<TelemetryItemsSumAPIModel>> tmp_result = await WebServicesSummaryAPI();
 
             if (!tmp_result.result)
             {
@@ -303,9 +293,7 @@ public class DashboardData(ELMELIATelemetryAPIClient u_ELMELIATelemetryAPIClient
 
         try
         {
-            ResultAPIModel<List<TelemetryItemsSumAPIModel>> tmp_result = new();
-
-            tmp_result = await VersionsAPI();
+            ResultAPIModel<List<TelemetryItemsSumAPIModel>> tmp_result = await VersionsAPI();
 
             if (!tmp_result.result)
             {
@@ -359,9 +347,7 @@ public class DashboardData(ELMELIATelemetryAPIClient u_ELMELIATelemetryAPIClient
 
         try
         {
-            ResultAPIModel<int> tmp_result = new();
-
-            tmp_result = await CompanyCountAPI();
+            ResultAPIModel<int> tmp_result = await CompanyCountAPI();
 
             if (!tmp_result.result)
             {
@@ -403,9 +389,7 @@ public class DashboardData(ELMELIATelemetryAPIClient u_ELMELIATelemetryAPIClient
 
         try
         {
-            ResultAPIModel<List<CompanyCountByDaysAPIModel>> tmp_result = new();
-
-            tmp_result = await CompanyCountByDaysAPI(u_Days);
+            ResultAPIModel<List<CompanyCountByDaysAPIModel>> tmp_result = await CompanyCountByDaysAPI(u_Days);
 
             if (!tmp_result.result)
             {
@@ -466,9 +450,7 @@ public class DashboardData(ELMELIATelemetryAPIClient u_ELMELIATelemetryAPIClient
 
         try
         {
-            ResultAPIModel<List<CompanyCountByDaysAPIModel>> tmp_result = new();
-
-            tmp_result = await CompanyTotalCountByDaysAPI(u_Days);
+            ResultAPIModel<List<CompanyCountByDaysAPIModel>> tmp_result = await CompanyTotalCountByDaysAPI(u_Days);
 
             if (!tmp_result.result)
             {
@@ -522,9 +504,7 @@ public class DashboardData(ELMELIATelemetryAPIClient u_ELMELIATelemetryAPIClient
 
         try
         {
-            ResultAPIModel<List<CompanyComputersAPIModel>> tmp_result = new();
-
-            tmp_result = await CompanyComputersAPI();
+            ResultAPIModel<List<CompanyComputersAPIModel>> tmp_result = await CompanyComputersAPI();
 
             if (!tmp_result.result)
             {
@@ -580,9 +560,7 @@ public class DashboardData(ELMELIATelemetryAPIClient u_ELMELIATelemetryAPIClient
 
         try
         {
-            ResultAPIModel<int> tmp_result = new();
-
-            tmp_result = await ComputersCountAPI();
+            ResultAPIModel<int> tmp_result = await ComputersCountAPI();
 
             if (!tmp_result.result)
             {
@@ -627,11 +605,8 @@ public class DashboardData(ELMELIATelemetryAPIClient u_ELMELIATelemetryAPIClient
         {
             // FindCompany, CompanyCountByDays and CompanyTotalCountByDays send a request body with
             // POST. The other endpoints take no parameters and use GET.
-            ResultAPIModel<List<CompanyAPIModel>> requestPost =
-                await _TelemetryClient.PostAsync<List<CompanyAPIModel>>(
+            return await _TelemetryClient.PostAsync<List<CompanyAPIModel>>(
                     "Vyhľadanie firmy.", CONST_FINDCOMPANY, u_FindCompanyRequestAPIModel, _TelemetryClient.JWTToken);
-
-            return requestPost;
         }
         catch (Exception ex)
         {
@@ -647,11 +622,8 @@ public class DashboardData(ELMELIATelemetryAPIClient u_ELMELIATelemetryAPIClient
     {
         try
         {
-            ResultAPIModel<CompanyDetailAPIModel> requestPost =
-                await _TelemetryClient.PostAsync<CompanyDetailAPIModel>(
+            return await _TelemetryClient.PostAsync<CompanyDetailAPIModel>(
                     "Načítanie údajov firmy.", CONST_COMPANYDETAIL, u_CompanyDetailRequestAPI, _TelemetryClient.JWTToken);
-
-            return requestPost;
         }
         catch (Exception ex)
         {
@@ -667,11 +639,8 @@ public class DashboardData(ELMELIATelemetryAPIClient u_ELMELIATelemetryAPIClient
     {
         try
         {
-            ResultAPIModel<List<TelemetryItemsSumAPIModel>> requestPost =
-                await _TelemetryClient.GetAsync<List<TelemetryItemsSumAPIModel>>(
+            return await _TelemetryClient.GetAsync<List<TelemetryItemsSumAPIModel>>(
                     "Načítanie údajov zariadení.", CONST_DEVICESDETAIL, _TelemetryClient.JWTToken);
-
-            return requestPost;
         }
         catch (Exception ex)
         {
@@ -686,11 +655,8 @@ public class DashboardData(ELMELIATelemetryAPIClient u_ELMELIATelemetryAPIClient
     {
         try
         {
-            ResultAPIModel<List<TelemetryItemsSumAPIModel>> requestPost =
-                await _TelemetryClient.GetAsync<List<TelemetryItemsSumAPIModel>>(
+            return await _TelemetryClient.GetAsync<List<TelemetryItemsSumAPIModel>>(
                     "Načítanie sumarizačných údajov webových služieb.", CONST_WEBSERVICESUMMARY, _TelemetryClient.JWTToken);
-
-            return requestPost;
         }
         catch (Exception ex)
         {
@@ -706,11 +672,8 @@ public class DashboardData(ELMELIATelemetryAPIClient u_ELMELIATelemetryAPIClient
     {
         try
         {
-            ResultAPIModel<List<TelemetryItemsSumAPIModel>> requestPost =
-                await _TelemetryClient.GetAsync<List<TelemetryItemsSumAPIModel>>(
+            return await _TelemetryClient.GetAsync<List<TelemetryItemsSumAPIModel>>(
                     "Načítanie údajov o verziách.", CONST_COMPANYVERSIONS, _TelemetryClient.JWTToken);
-
-            return requestPost;
         }
         catch (Exception ex)
         {
@@ -726,11 +689,8 @@ public class DashboardData(ELMELIATelemetryAPIClient u_ELMELIATelemetryAPIClient
     {
         try
         {
-            ResultAPIModel<int> requestPost =
-                await _TelemetryClient.GetAsync<int>(
+            return await _TelemetryClient.GetAsync<int>(
                     "Načítanie počtu firiem.", CONST_COMPANYCOUNT, _TelemetryClient.JWTToken);
-
-            return requestPost;
         }
         catch (Exception ex)
         {
@@ -752,11 +712,8 @@ public class DashboardData(ELMELIATelemetryAPIClient u_ELMELIATelemetryAPIClient
                 DaysCount = u_Days
             };
 
-            ResultAPIModel<List<CompanyCountByDaysAPIModel>> requestPost =
-                await _TelemetryClient.PostAsync<List<CompanyCountByDaysAPIModel>>(
+            return await _TelemetryClient.PostAsync<List<CompanyCountByDaysAPIModel>>(
                     "Načítanie počtu firiem za posledných x dní.", CONST_COMPANYCOUNTBYDAYS, tmp_CompanyCountByDaysRequestAPIModel, _TelemetryClient.JWTToken);
-
-            return requestPost;
         }
         catch (Exception ex)
         {
@@ -777,11 +734,8 @@ public class DashboardData(ELMELIATelemetryAPIClient u_ELMELIATelemetryAPIClient
                 DaysCount = u_Days
             };
 
-            ResultAPIModel<List<CompanyCountByDaysAPIModel>> requestPost =
-                await _TelemetryClient.PostAsync<List<CompanyCountByDaysAPIModel>>(
+            return await _TelemetryClient.PostAsync<List<CompanyCountByDaysAPIModel>>(
                     "Načítanie celkového počtu firiem za posledných x dní.", CONST_COMPANYTOTALCOUNTBYDAYS, tmp_CompanyCountByDaysRequestAPIModel, _TelemetryClient.JWTToken);
-
-            return requestPost;
         }
         catch (Exception ex)
         {
@@ -797,11 +751,8 @@ public class DashboardData(ELMELIATelemetryAPIClient u_ELMELIATelemetryAPIClient
     {
         try
         {
-            ResultAPIModel<List<CompanyComputersAPIModel>> requestPost =
-                await _TelemetryClient.GetAsync<List<CompanyComputersAPIModel>>(
+            return await _TelemetryClient.GetAsync<List<CompanyComputersAPIModel>>(
                     "Načítanie počtu počítačov vo firmách.", CONST_COMPANYCOMPUTERS, _TelemetryClient.JWTToken);
-
-            return requestPost;
         }
         catch (Exception ex)
         {
@@ -817,11 +768,8 @@ public class DashboardData(ELMELIATelemetryAPIClient u_ELMELIATelemetryAPIClient
     {
         try
         {
-            ResultAPIModel<int> requestPost =
-                await _TelemetryClient.GetAsync<int>(
+            return await _TelemetryClient.GetAsync<int>(
                     "Načítanie počtu počítačov.", CONST_COMPUTERSCOUNT, _TelemetryClient.JWTToken);
-
-            return requestPost;
         }
         catch (Exception ex)
         {
