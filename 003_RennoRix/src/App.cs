@@ -27,7 +27,7 @@ namespace RennoRix
                 rlc_AnalyticsArgs.DeviceInfo = rlc_ThisDevice.DeviceName;
             }
 
-            Resources.MergedDictionaries.Add(RequestedTheme == OSAppTheme.Dark ? new DarkTheme() : (ResourceDictionary)new LightTheme());
+            Resources.MergedDictionaries.Add(RequestedTheme == OSAppTheme.Dark ? new DarkTheme() : new LightTheme());
 
             MainPage = new NavigationPage(new Home());
         }

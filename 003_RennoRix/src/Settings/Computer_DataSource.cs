@@ -41,7 +41,7 @@ namespace RennoRix.Settings
             ClearOtherSelected(u_Computer);
         }
 
-        public Computer _Get_SelectedComputer() => lc_Connection.Table<Computer>().Where(c => c.Selected == true).FirstOrDefault();
+        public Computer _Get_SelectedComputer() => lc_Connection.Table<Computer>().Where(c => c.Selected).FirstOrDefault();
 
         private void ClearOtherSelected(Computer u_Computer)
         {

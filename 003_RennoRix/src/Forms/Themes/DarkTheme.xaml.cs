@@ -1,5 +1,3 @@
-using System.Xml.Serialization;
-using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -62,12 +62,12 @@ namespace RennoRix.Forms.CS.PanelNavigation
             {
                 // iOS and Android use the same IWifi service. Every other platform gets the fixed
                 // text below without calling the service.
-                if (Device.RuntimePlatform == "iOS")
+                if (Device.RuntimePlatform == Device.iOS)
                 {
                     return DependencyService.Get<Network.IWifi>().Get_WifiInfo();
                 }
                 else
-                if (Device.RuntimePlatform == "Android")
+                if (Device.RuntimePlatform == Device.Android)
                 {
                     return DependencyService.Get<Network.IWifi>().Get_WifiInfo();
                 }

@@ -77,6 +77,6 @@ namespace RennoRix.Settings.Forms.CS
         /// True only when the repository holds at least one saved computer; each read loads the
         /// full list to count it.
         /// </summary>
-        public bool IsViewAll => _computerRepository._Load().Count > 0 ? true : false;
+        public bool IsViewAll => _computerRepository._Load().Count > 0;
     }
 }

@@ -39,7 +39,7 @@ namespace RennoRix.Settings.Forms.CS
         {
             get
             {
-                if (Device.RuntimePlatform == "iOS" || Device.RuntimePlatform == "Android")
+                if (Device.RuntimePlatform == Device.iOS || Device.RuntimePlatform == Device.Android)
                     return DependencyService.Get<Network.IWifi>().Get_WifiInfo();
 
                 return "Nepodporované.";

@@ -26,7 +26,7 @@ namespace RennoRix.Settings.Forms.XAML
 
         protected override bool OnBackButtonPressed()
         {
-            if (Device.RuntimePlatform == "Android")
+            if (Device.RuntimePlatform == Device.Android)
             {
                 Device.BeginInvokeOnMainThread(async () =>
                 {

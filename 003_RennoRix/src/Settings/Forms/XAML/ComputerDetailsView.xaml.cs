@@ -12,7 +12,7 @@ namespace RennoRix.Settings.Forms.XAML
         #endregion
 
         #region Konstruktor
-        public ComputerDetailsView(int contactID)
+        public ComputerDetailsView(int computerID)
         {
             InitializeComponent();
 
@@ -21,7 +21,7 @@ namespace RennoRix.Settings.Forms.XAML
             {
                 GridButtons.HeightRequest = GridButtons.Width;
             };
-            _DetailsViewModel = new DetailsViewModel(Navigation, contactID);
+            _DetailsViewModel = new DetailsViewModel(Navigation, computerID);
             BindingContext = _DetailsViewModel;
         }
 

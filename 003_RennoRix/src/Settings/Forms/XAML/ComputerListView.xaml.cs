@@ -43,7 +43,7 @@ namespace RennoRix.Settings.Forms.XAML
             {
                 Device.BeginInvokeOnMainThread(async () =>
                      await _ComputerListViewModel.GoBack());
-            };
+            }
             // Returning true on every platform consumes the back press, so the system never pops
             // the page itself; on Android the view model's GoBack runs instead, elsewhere nothing
             // happens.
